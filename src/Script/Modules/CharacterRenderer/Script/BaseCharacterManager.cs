@@ -1,0 +1,183 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Architecture;
+using JetBrains.Annotations;
+using UnityEngine;
+using Zenject;
+
+namespace CharacterManagement
+{
+    public class BaseCharacterManager : ICharacterManager, IInitializable
+    {
+        protected ICharacterStock<CharacterStockEntry> CharacterStock;
+
+        public List<ICharacter> ActiveCharacters;
+
+        public ICharacter CurrentSteeringCharacter;
+
+        public List<NameOverride> CharacterNameOverrides { get; set; }
+
+        [Inject]
+        public void Construct(ICharacterStock<CharacterStockEntry> cl)
+        {
+            CharacterStock = cl;
+        }
+
+        public virtual void Initialize()
+        {
+            CharacterNameOverrides = new List<NameOverride>();
+            ActiveCharacters = new List<ICharacter>();
+        }
+
+        public void SetAllNameOverrides(List<NameOverride> newList)
+        {
+            CharacterNameOverrides = newList;
+        }
+
+        public void AddNameOverride(ICharacter character, string newName)
+        {
+            foreach (NameOverride ovr in CharacterNameOverrides)
+            {
+                if (ovr._character == character)
+                {
+                    ovr.newName = newName;
+                    return;
+                }
+            }
+
+            CharacterNameOverrides.Add(new NameOverride { _character = character, newName = newName });
+        }
+
+        public void RemoveNameOverride(ICharacter character)
+        {
+            NameOverride foundO = null;
+
+            foreach (var ovr in CharacterNameOverrides)
+            {
+                if (ovr._character == character)
+                {
+                    foundO = ovr;
+                    break;
+                }
+            }
+
+            CharacterNameOverrides.Remove(foundO);
+        }
+
+        public string GetPresentableName(ICharacter character)
+        {
+            if (character == null)
+                return "";
+
+            foreach (NameOverride ovr in CharacterNameOverrides)
+            {
+                if (ovr._character == character)
+                    return ovr.newName;
+            }
+
+            return character.GetName();
+        }
+
+        public virtual GameObject EnterCharacter(string characterNameAliasOrID, ICharacterPlace layerToEnter)
+        {
+            return layerToEnter.EnterCharacter(characterNameAliasOrID);
+        }
+
+        public virtual void SignalCharacterAttention(ICharacter character)
+        {
+        }
+
+        public virtual void ExitCharacter(ICharacter actorToExit)
+        {
+            ActiveCharacters.Remove(actorToExit);
+        }
+
+        public virtual void ExitAllCharacters(bool instant = false)
+        {
+            ActiveCharacters.Clear();
+        }
+
+        public virtual bool IsCharacterDefinedInGameByIdOrNameOrAlias(string characterNameAliasOrID)
+        {
+            ICharacter _; 
+            return IsCharacterDefinedInGameByIdOrNameOrAlias(characterNameAliasOrID, out _);
+        }
+
+        public virtual bool IsCharacterDefinedInGameByIdOrNameOrAlias(string characterNameAliasOrID, out ICharacter outCharacter)
+        {
+            outCharacter = CharacterStock.GetLibraryEntryByIDOrDefault(characterNameAliasOrID, false);
+
+            if (outCharacter == null)
+            {
+                outCharacter = CharacterStock.GetStockEntries().FirstOrDefault(s =>
+                    s.Name.Equals(characterNameAliasOrID, StringComparison.OrdinalIgnoreCase));
+            }
+
+            if (outCharacter == null)
+            {
+                outCharacter = CharacterStock.GetStockEntries().Where(s => s.aliases is {Count: > 0}).FirstOrDefault(
+                    s => s.aliases.Any(al =>
+                        al.Equals(characterNameAliasOrID, StringComparison.OrdinalIgnoreCase)));
+            }
+
+            return outCharacter != null;
+        }
+
+        [CanBeNull]
+        public ICharacter GetCharacterDefinedInGameByIdOrNameOrAlias(string characterNameAliasOrID)
+        {
+            if (string.IsNullOrEmpty(characterNameAliasOrID))
+                return null;
+
+            if (!IsCharacterDefinedInGameByIdOrNameOrAlias(characterNameAliasOrID, out ICharacter foundEntry))
+                return null;
+
+            return foundEntry;
+        }
+
+        public virtual bool IsCharacterActive(ICharacter characterName)
+        {
+            return ActiveCharacters.Any(e => e.GetID() == characterName.GetID());
+        }
+
+        public virtual bool IsCharacterActiveOnLayer(string characterName, ICharacterPlace layer)
+        {
+            ICharacter character = GetActiveCharacter(characterName);
+
+            return IsCharacterActiveOnLayer(character, layer);
+        }
+
+        public virtual bool IsCharacterActiveOnLayer(ICharacter character, ICharacterPlace layer)
+        {
+            return layer?.IsCharacterActive(character) ?? false;
+        }
+
+        public ICharacter GetActiveCharacter(ICharacter character)
+        {
+            return ActiveCharacters.FirstOrDefault(e =>
+                e.GetName().ToLowerInvariant() == character.GetName().ToLowerInvariant());    
+        }
+
+        public ICharacter GetActiveCharacter(string characterName)
+        {
+            return ActiveCharacters.FirstOrDefault(e =>
+                e.GetName().ToLowerInvariant() == characterName.ToLowerInvariant());
+        }
+
+        public List<ICharacter> GetActiveCharacters()
+        {
+            return ActiveCharacters;
+        }
+
+        public ICharacterStock<CharacterStockEntry> GetCharacterLibrary()
+        {
+            return CharacterStock;
+        }
+
+        public void ChangeEmotion(ICharacter character, string emotionName)
+        {
+            ((IActor) GetActiveCharacter(character))?.SetEmotion(emotionName);
+        }
+    }
+}

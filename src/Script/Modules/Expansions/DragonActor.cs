@@ -1,0 +1,10 @@
+namespace CharacterManagement
+{
+	public class DragonActor : Actor
+	{
+		public override void SetEmotion(string emotionName)
+		{
+			OnEmotionChanged?.Invoke(emotionName);
+		}
+	}
+}
