@@ -11,7 +11,7 @@ using Coffee.UIEffects;
 
 namespace CharacterManagement
 {
-    public class Actor : MonoBehaviour, IActor
+    public class Actor : MonoBehaviour, IActor, ICharacter
     {
         public Color characterAssociatedColor;
         public string Name;
@@ -35,6 +35,7 @@ namespace CharacterManagement
         public bool useLerp = false;
         public bool areSpritesFacingLeft = false;
         public RectTransform root;
+        public ICharacter stockCharacter;
 
         private Image characterImage;
         private UIEffect uiEffect;
@@ -124,6 +125,16 @@ namespace CharacterManagement
             Destroy(gameObject);
         }
 
+        public void FaceRight()
+        {
+            FaceRight(true);
+        }
+
+        public void FaceLeft()
+        {
+            FaceRight(false);
+        }
+
         public void FaceRight(bool right = true, float transitionDuration = 1)
         {
             if (areSpritesFacingLeft)
@@ -182,6 +193,11 @@ namespace CharacterManagement
             }
 
             OnEmotionChanged?.Invoke(emotionName);
+        }
+
+        public void SetPosition(float percent)
+        {
+            SetPosition(percent, 50);
         }
 
         public void SetPosition(float percentLTR, float percentTTB = 50)
@@ -309,7 +325,7 @@ namespace CharacterManagement
             StopMoving();
         }
 
-        public bool IsCenterOfScreenToRight()
+        public bool IsCenterOfScreenToRightOfCharacter()
         {
             return root.anchoredPosition.x < 0;
         }
@@ -337,6 +353,16 @@ namespace CharacterManagement
         public string GetName()
         {
             return Name;
+        }
+
+        public string GetID()
+        {
+            return stockCharacter.GetID();
+        }
+
+        public System.Collections.Generic.List<string> GetAliases()
+        {
+            return stockCharacter.GetAliases();
         }
     }
 

@@ -16,6 +16,8 @@ namespace CharacterManagement
 
         public ICharacter CurrentSteeringCharacter;
 
+        protected ICharacterPlace CurrentCharacterPlace;
+
         public List<NameOverride> CharacterNameOverrides { get; set; }
 
         [Inject]
@@ -79,9 +81,30 @@ namespace CharacterManagement
             return character.GetName();
         }
 
+        public virtual GameObject EnterCharacter(string characterNameAliasOrID, string layerTag)
+        {
+            ICharacterPlace layerToEnter = GetCharacterPlacesWithTag(layerTag).FirstOrDefault();
+
+            if (layerToEnter == null)
+            {
+                Debug.LogError("No character place has the tag " + layerTag);
+                return null;
+            }
+
+            return EnterCharacter(characterNameAliasOrID, layerToEnter);
+        }
+
         public virtual GameObject EnterCharacter(string characterNameAliasOrID, ICharacterPlace layerToEnter)
         {
-            return layerToEnter.EnterCharacter(characterNameAliasOrID);
+            GameObject enteredCharacter = layerToEnter.EnterCharacter(characterNameAliasOrID);
+
+            if (enteredCharacter != null)
+            {
+                ActiveCharacters.Add(enteredCharacter.GetComponent<ICharacter>());
+                CurrentCharacterPlace = layerToEnter;
+            }
+
+            return enteredCharacter;
         }
 
         public virtual void SignalCharacterAttention(ICharacter character)
@@ -96,6 +119,11 @@ namespace CharacterManagement
         public virtual void ExitAllCharacters(bool instant = false)
         {
             ActiveCharacters.Clear();
+        }
+
+        public bool IsCharacterMC(ICharacter character)
+        {
+            return CurrentSteeringCharacter != null && CurrentSteeringCharacter.GetID() == character.GetID();
         }
 
         public virtual bool IsCharacterDefinedInGameByIdOrNameOrAlias(string characterNameAliasOrID)
@@ -153,6 +181,22 @@ namespace CharacterManagement
             return layer?.IsCharacterActive(character) ?? false;
         }
 
+        public bool IsCharacterActiveOnLayers(ICharacter character, List<ICharacterPlace> layers)
+        {
+            return layers.Any(layer => IsCharacterActiveOnLayer(character, layer));
+        }
+
+        public bool IsCharacterActiveOnLayersWithTag(string characterName, string layerTag)
+        {
+            return GetCharacterPlacesWithTag(layerTag).Any(layer => IsCharacterActiveOnLayer(characterName, layer));
+        }
+
+        private IEnumerable<ICharacterPlace> GetCharacterPlacesWithTag(string layerTag)
+        {
+            return GameObject.FindGameObjectsWithTag(layerTag).Select(g => g.GetComponent<ICharacterPlace>())
+                .Where(place => place != null);
+        }
+
         public ICharacter GetActiveCharacter(ICharacter character)
         {
             return ActiveCharacters.FirstOrDefault(e =>
@@ -168,6 +212,11 @@ namespace CharacterManagement
         public List<ICharacter> GetActiveCharacters()
         {
             return ActiveCharacters;
+        }
+
+        public ICharacterPlace GetCurrentCharacterPlace()
+        {
+            return CurrentCharacterPlace;
         }
 
         public ICharacterStock<CharacterStockEntry> GetCharacterLibrary()

@@ -1,0 +1,7 @@
+namespace Architecture
+{
+    public interface IId
+    {
+        string GetID();
+    }
+}
