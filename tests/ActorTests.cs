@@ -15,14 +15,15 @@ namespace CharacterManagement.Tests
             Program.RunFrames(120);
 
             Assert.True(completed);
-            Assert.InRange(alice.root.anchoredPosition.x, 945, 960);
+            Assert.InRange(alice.root.anchoredPosition.x, 465, 480);
             Assert.False(alice.IsCloserToLeft());
             Assert.False(alice.IsCenterOfScreenToRightOfCharacter());
             Assert.False(alice.IsFacingRight());
 
             alice.areSpritesFacingLeft = true;
-            alice.MoveTo(new Vector2(-500, 0), 3000);
+            alice.MoveTo(new Vector2(25, 25), 3000);
             Program.RunFrames(120);
+            Assert.InRange(Vector2.Distance(alice.root.anchoredPosition, new Vector2(-480, 270)), 0, 15);
             Assert.True(alice.IsCloserToLeft());
             Assert.True(alice.IsCenterOfScreenToRightOfCharacter());
             Assert.False(alice.IsFacingRight());
@@ -35,6 +36,11 @@ namespace CharacterManagement.Tests
             alice.StopMoving();
             Program.RunFrames(10);
             Assert.InRange(alice.root.anchoredPosition.x, -550, -500);
+
+            alice.SetPosition(75);
+            Assert.Equal(480f, alice.root.anchoredPosition.x, 0);
+            alice.SetPosition(25);
+            Assert.Equal(-480f, alice.root.anchoredPosition.x, 0);
         }
     }
 }

@@ -21,8 +21,8 @@ namespace CharacterManagement.Tests
             Assert.Equal(new[] { "Al" }, alice.GetAliases());
             Assert.Equal(new[] { "Alice", "Bob" }, Manager.GetActiveCharacters().Select(c => c.GetName()));
             float[] positions = Layer.GetLayerCharacters().Cast<Actor>().Select(a => a.root.anchoredPosition.x).ToArray();
-            Assert.Equal(-640f, positions[0], 0);
-            Assert.Equal(640f, positions[1], 0);
+            Assert.Equal(-320f, positions[0], 0);
+            Assert.Equal(320f, positions[1], 0);
 
             Assert.Null(Manager.EnterCharacter("Carol", Layer));
             Assert.Equal(2, Manager.GetActiveCharacters().Count);
@@ -76,7 +76,7 @@ namespace CharacterManagement.Tests
             Assert.Equal(new[] { 1f, 1f, 0f, 0f },
                 new[] { aliceEffect.effectFactor, aliceEffect.blurFactor, bobEffect.effectFactor, bobEffect.blurFactor });
             Assert.False(bob.Leaving);
-            Assert.Equal(640f, bob.root.anchoredPosition.x, 0);
+            Assert.Equal(320f, bob.root.anchoredPosition.x, 0);
             Assert.Equal(2, Manager.GetActiveCharacters().Count);
 
             alice.SetColorAttention(false);
@@ -114,7 +114,7 @@ namespace CharacterManagement.Tests
             Manager.ExitCharacter("Carol");
             Program.RunFrames(10);
 
-            Assert.InRange(alice.root.anchoredPosition.x, -1200, -641);
+            Assert.InRange(alice.root.anchoredPosition.x, -1200, -321);
             Assert.Equal(2, Manager.GetActiveCharacters().Count);
 
             Actor drake = Enter("Drake");

@@ -203,7 +203,7 @@ namespace CharacterManagement
         public void SetPosition(float percentLTR, float percentTTB = 50)
         {
             float percentXLTR;
-            float x = Screen.width / 100 * percentLTR;
+            float x = Screen.width / 100f * Mathf.Abs(percentLTR - 50);
 
             if (percentLTR > 50)
                 x = x;
@@ -212,7 +212,7 @@ namespace CharacterManagement
                 x = -x;
             }
 
-            percentXLTR = Screen.width / 2;
+            percentXLTR = 0;
             percentXLTR += x;
 
             root.anchoredPosition = new Vector2(percentXLTR, 0);
@@ -253,7 +253,7 @@ namespace CharacterManagement
 
             OnMoveComplete = actionOnComplete;
 
-            movingTargetPosition.x = (float) (percentXLTR * 2);
+            movingTargetPosition.x = (float) percentXLTR;
             moving = StartCoroutine(Moving(customSpeed ? speed : moveSpeed));
         }
 
@@ -262,7 +262,8 @@ namespace CharacterManagement
         {
             StopMoving();
             OnMoveComplete = actionOnComplete;
-            movingTargetPosition = LTRpercentXandTTBpercentY;
+            movingTargetPosition = new Vector2(Screen.width / 100f * LTRpercentXandTTBpercentY.x - Screen.width / 2f,
+                Screen.height / 2f - Screen.height / 100f * LTRpercentXandTTBpercentY.y);
             moving = StartCoroutine(Moving(speed));
         }
 
@@ -292,7 +293,7 @@ namespace CharacterManagement
 
         private IEnumerator Moving(float speed)
         {
-            while (Vector2.Distance(root.localPosition, movingTargetPosition) > 15)
+            while (Vector2.Distance(root.anchoredPosition, movingTargetPosition) > 15)
             {
                 if (useLerp)
                     root.anchoredPosition =
