@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Linq;
 using DG.Tweening;
 using DG.Tweening.Core;
@@ -28,7 +29,7 @@ namespace CharacterManagement
 
         public float moveSpeed = 5;
         public float faceingRotationDuration = 1f;
-        public System.Collections.Generic.List<Sprite> emotionSprites;
+        public List<Sprite> emotionSprites;
         public bool isSpeaking = false;
         public bool hasAttention = false;
         public int lastSpokeAt = 0;
@@ -202,20 +203,14 @@ namespace CharacterManagement
 
         public void SetPosition(float percentLTR, float percentTTB = 50)
         {
-            float percentXLTR;
             float x = Screen.width / 100f * Mathf.Abs(percentLTR - 50);
 
-            if (percentLTR > 50)
-                x = x;
-            else
+            if (percentLTR <= 50)
             {
                 x = -x;
             }
 
-            percentXLTR = 0;
-            percentXLTR += x;
-
-            root.anchoredPosition = new Vector2(percentXLTR, 0);
+            root.anchoredPosition = new Vector2(x, 0);
         }
 
         public void SetPosition(Vector2 target)
@@ -238,22 +233,22 @@ namespace CharacterManagement
         public void MoveHorizontalTo(float percentLTR, bool customSpeed = false, float speed = 5,
             Action actionOnComplete = null)
         {
-            double percentXLTR;
+            double targetX;
             double x = Screen.width / 100d * percentLTR;
 
             if (percentLTR < 50)
-                percentXLTR = -(Screen.width / 2 - x);
+                targetX = -(Screen.width / 2 - x);
             else
-                percentXLTR = x - Screen.width / 2;
+                targetX = x - Screen.width / 2;
 
-            if (Mathf.Abs((float) percentXLTR) > Screen.width / 2) // if out of screen bounds double
-                percentXLTR *= 2;
+            if (Mathf.Abs((float) targetX) > Screen.width / 2) // if out of screen bounds double
+                targetX *= 2;
 
             StopMoving();
 
             OnMoveComplete = actionOnComplete;
 
-            movingTargetPosition.x = (float) percentXLTR;
+            movingTargetPosition.x = (float) targetX;
             moving = StartCoroutine(Moving(customSpeed ? speed : moveSpeed));
         }
 
@@ -361,7 +356,7 @@ namespace CharacterManagement
             return stockCharacter.GetID();
         }
 
-        public System.Collections.Generic.List<string> GetAliases()
+        public List<string> GetAliases()
         {
             return stockCharacter.GetAliases();
         }
