@@ -21,9 +21,9 @@ namespace CharacterManagement
         public List<NameOverride> CharacterNameOverrides { get; set; }
 
         [Inject]
-        public void Construct(ICharacterStock<CharacterStockEntry> cl)
+        public void Construct(ICharacterStock<CharacterStockEntry> characterStock)
         {
-            CharacterStock = cl;
+            CharacterStock = characterStock;
         }
 
         public virtual void Initialize()
@@ -128,7 +128,6 @@ namespace CharacterManagement
 
         public virtual bool IsCharacterDefinedInGameByIdOrNameOrAlias(string characterNameAliasOrID)
         {
-            ICharacter _; 
             return IsCharacterDefinedInGameByIdOrNameOrAlias(characterNameAliasOrID, out _);
         }
 
@@ -164,9 +163,9 @@ namespace CharacterManagement
             return foundEntry;
         }
 
-        public virtual bool IsCharacterActive(ICharacter characterName)
+        public virtual bool IsCharacterActive(ICharacter character)
         {
-            return ActiveCharacters.Any(e => e.GetID() == characterName.GetID());
+            return ActiveCharacters.Any(e => e.GetID() == character.GetID());
         }
 
         public virtual bool IsCharacterActiveOnLayer(string characterName, ICharacterPlace layer)

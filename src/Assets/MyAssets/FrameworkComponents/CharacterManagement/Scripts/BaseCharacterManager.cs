@@ -19,8 +19,8 @@ namespace CharacterManagement
         public bool IsCharacterMC(ICharacter character);
         public bool IsCharacterDefinedInGameByIdOrNameOrAlias(string characterNameAliasOrID);
         public bool IsCharacterDefinedInGameByIdOrNameOrAlias(string characterNameAliasOrID, out ICharacter outCharacter);
-        public ICharacter GetCharacterDefinedInGameByIdOrNameOrAlias(string characterName);
-        public bool IsCharacterActive(ICharacter characterName);
+        public ICharacter GetCharacterDefinedInGameByIdOrNameOrAlias(string characterNameAliasOrID);
+        public bool IsCharacterActive(ICharacter character);
         public bool IsCharacterActiveOnLayers(ICharacter character, List<ICharacterPlace> layers);
         public bool IsCharacterActiveOnLayersWithTag(string characterName, string layerTag);
         public bool IsCharacterActiveOnLayer(string characterName, ICharacterPlace layer);

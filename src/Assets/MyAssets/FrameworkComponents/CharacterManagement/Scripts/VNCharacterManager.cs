@@ -24,10 +24,10 @@ namespace CharacterManagement
             actor.MoveHorizontalOffScreen();
             actor.OnActorLeavingAnimationFinished += () => {
                 ActiveCharacters.Remove(actorToExit);
-                var go = actorToExit as Actor;
-                if(go != null)
+                var exitedActor = actorToExit as Actor;
+                if(exitedActor != null)
                 {
-                    go.Destroy();
+                    exitedActor.Destroy();
                 }
                 else
                 {
