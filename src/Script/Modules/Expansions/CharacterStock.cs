@@ -13,7 +13,7 @@ namespace CharacterManagement
         public Color GetColorFromCharacter(ICharacter character)
         {
             CharacterStockEntry foundCharacterStockEntry =
-                (CharacterStockEntry) Entries.FirstOrDefault(e => (ICharacter) e == character);
+                Entries.FirstOrDefault(e => (ICharacter) e == character);
 
             if (foundCharacterStockEntry == null)
             {
