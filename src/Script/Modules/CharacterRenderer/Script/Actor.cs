@@ -203,12 +203,7 @@ namespace CharacterManagement
 
         public void SetPosition(float percentLTR, float percentTTB = 50)
         {
-            float x = Screen.width / 100f * Mathf.Abs(percentLTR - 50);
-
-            if (percentLTR <= 50)
-            {
-                x = -x;
-            }
+            float x = Screen.width / 100f * (percentLTR - 50);
 
             root.anchoredPosition = new Vector2(x, 0);
         }
